@@ -1,0 +1,7 @@
+namespace Brironix.ERPAnalyser.Schema
+{
+    public class Environment
+    {
+        public Hardware Hardware { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brironix.ERPAnalyser.Schema
+{
+    public class ReportAnalysis
+    {
+        public Environment Environment { get; set; } = new Environment();
+    }
+}
