@@ -127,7 +127,7 @@ namespace Brironix.ERPAnalyser.Probe
             return "Unknown";
         }
 
-        private static bool IsVertualMachine()
+        private static bool IsVirtualMachine()
         {
             using (var searcher = new ManagementObjectSearcher("Select * from Win32_ComputerSystem").Get())
             {
