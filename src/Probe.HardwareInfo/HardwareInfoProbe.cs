@@ -129,11 +129,10 @@ namespace Brironix.ERPAnalyser.Probe
 
         private static bool IsVirtualMachine()
         {
-            using (var searcher = new ManagementObjectSearcher("Select * from Win32_ComputerSystem").Get())
+            using (var computerSystems = new ManagementObjectSearcher("Select * from Win32_ComputerSystem").Get())
             {
-                foreach (var managementBaseObject in searcher)
+                foreach (var computerInfo in computerSystems)
                 {
-                    var computerInfo = managementBaseObject;
                     var manufacturer = computerInfo["Manufacturer"].ToString().ToLower();
 
                     if ((manufacturer == "microsoft corporation" && computerInfo["Model"].ToString().ToUpperInvariant().Contains("VIRTUAL"))
