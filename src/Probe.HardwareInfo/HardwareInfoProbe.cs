@@ -75,11 +75,11 @@ namespace Brironix.ERPAnalyser.Probe
             return hardware;
         }
 
-        private static object GetPropertiesDetails(ManagementObject mgmtObject, string properties)
+        private static object GetPropertiesDetails(ManagementObject mgmtObject, string propertyName)
         {
             try
             {
-                return mgmtObject.GetPropertyValue(properties);
+                return mgmtObject.GetPropertyValue(propertyName);
             }
             catch (ManagementException)
             {
